@@ -168,6 +168,7 @@ namespace CydaVel
                 AddTabbedApplicationViewModelPropertyChangedHandler();
 
                 SelectFirstNode();
+                SetImagesForTabControlsBar();
 
                 // Polling starts only once everything above has succeeded.
                 _dtmController.StartTimer();
@@ -190,8 +191,8 @@ namespace CydaVel
         {
             string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
-            Image pressSelected = Image.FromFile(Path.Combine(assemblyPath, "images\\tabpic1.png"));
-            Image press = Image.FromFile(Path.Combine(assemblyPath, "images\\tabpic2.png"));
+            Image pressSelected = Image.FromFile(Path.Combine(assemblyPath, "images", "tabpic1.png"));
+            Image press = Image.FromFile(Path.Combine(assemblyPath, "images", "tabpic2.png"));
 
             // Add images to image list
             tabImageList.Images.Add(pressSelected);

@@ -1,5 +1,4 @@
 using System;
-using CydaVel.Controls.WaveformTrendViewer;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -245,9 +245,10 @@ namespace CydaVel
                 }
                            
             }
-            // A modified or refreshed common data response ends the pending expert diagnostic
-            // poll, so the next timer tick may request again.
-            if (args.Reason == UpdateReasonCommonDataResponseModified
+            // A received, modified or refreshed common data response ends the pending expert
+            // diagnostic poll, so the next timer tick may request again.
+            if (args.Reason == UpdateReasonCommonDataResposeReceived
+                ||args.Reason == UpdateReasonCommonDataResponseModified
                 ||args.Reason == UpdateReasonCommonDataResponseRefreshed)
             {
                 _currentPollingStates["CXM_Expert_Diagnostic"] = PollingState.Ready;

@@ -25,7 +25,7 @@ namespace CydaVel.Tests
         public readonly FolderDtm Dtm;
         private bool _released;
 
-        public UiHost(Action<string> changeData = null, int periodTime = 200, FolderDtm dtm = null)
+        public UiHost(Action<string> changeData = null, int periodTime = 200, Func<string, TextWriter, FolderDtm> createDtm = null)
         {
             Directory.CreateDirectory(Folder);
             foreach (var file in Directory.GetFiles(Path.Combine(Path.GetDirectoryName(typeof(UiHost).Assembly.Location), "dtm")))
@@ -34,7 +34,7 @@ namespace CydaVel.Tests
             }
 
             changeData?.Invoke(Folder);
-            Dtm = dtm ?? new FolderDtm(Folder, Output);
+            Dtm = createDtm != null ? createDtm(Folder, Output) : new FolderDtm(Folder, Output);
             Dtm.PeriodTime = periodTime;
             Form.Controls.Add(Control);
             Form.Show();

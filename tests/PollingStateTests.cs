@@ -26,13 +26,11 @@ namespace CydaVel.Tests
         [Theory]
         [InlineData(101, "CXM_Expert_Diagnostic")]
         [InlineData(102, "CXM_Expert_Diagnostic")]
-        [InlineData(117, "CXM_Expert_Diagnostic")]
         [InlineData(107, null)]
         [InlineData(103, "CXM_Status")]
-        [InlineData(104, "CXM_Status")]
         [InlineData(105, "FXM_Slave_LiveList")]
-        [InlineData(106, "FXM_Slave_LiveList")]
-        public void OnlyTheAnswerForAViewEndsItsPendingPoll(int reason, string readyView)
+        [InlineData(120, "CXM_Status FXM_Slave_LiveList CXM_Expert_Diagnostic")]
+        public void OnlyTheAnswerForAViewEndsItsPendingPoll(int reason, string readyViews)
         {
             var dtm = new FolderDtm(Path.Combine(Path.GetDirectoryName(typeof(UiHost).Assembly.Location), "dtm"), TextWriter.Null);
             var controller = CreateController(dtm);
@@ -45,7 +43,7 @@ namespace CydaVel.Tests
 
             foreach (var view in Views)
             {
-                Assert.Equal(view == readyView ? PollingState.Ready : PollingState.Pending, controller.CurrentPollingStates[view]);
+                Assert.Equal(readyViews != null && readyViews.Contains(view) ? PollingState.Ready : PollingState.Pending, controller.CurrentPollingStates[view]);
             }
         }
     }

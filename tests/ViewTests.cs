@@ -9,17 +9,17 @@ namespace CydaVel.Tests
 {
     public class ViewTests
     {
-        private static readonly Color Green = Color.FromArgb(0, 170, 0);
+        internal static readonly Color Green = Color.FromArgb(0, 170, 0);
         private static readonly Color Red = Color.FromArgb(210, 0, 0);
         private static readonly Color Yellow = Color.FromArgb(240, 210, 0);
-        private static readonly Color White = Color.FromArgb(255, 255, 255);
+        internal static readonly Color White = Color.FromArgb(255, 255, 255);
 
         internal static string ViewData(string tag, string dataSource)
         {
             return "<ViewData><ControlData tag=\"" + tag + "\"><DataSource><![CDATA[" + dataSource + "]]></DataSource></ControlData></ViewData>";
         }
 
-        private static Color Colour(PictureBox lamp)
+        internal static Color Colour(PictureBox lamp)
         {
             return ((Bitmap)lamp.Image).GetPixel(8, 8);
         }

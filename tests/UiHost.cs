@@ -46,9 +46,14 @@ namespace CydaVel.Tests
             get { return Output.ToString(); }
         }
 
+        /// <summary>
+        /// Replaces the file at once, so the DTM never reads it half written.
+        /// </summary>
         public void Write(string fileName, string text)
         {
-            File.WriteAllText(Path.Combine(Folder, fileName), text);
+            var path = Path.Combine(Folder, fileName);
+            File.WriteAllText(path + ".new", text);
+            File.Replace(path + ".new", path, null);
         }
 
         public T Find<T>(string name) where T : Control

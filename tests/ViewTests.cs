@@ -86,7 +86,7 @@ namespace CydaVel.Tests
         public void ATabSwitchAsksForTheNewViewAtOnceThenOnlyTheActiveViewIsPolledAndAPendingOneIsNotAskedAgain()
         {
             CountingDtm dtm = null;
-            using (var host = new UiHost(null, 50, (folder, output) => dtm = new CountingDtm(folder, output)))
+            using (var host = new UiHost(null, 300, (folder, output) => dtm = new CountingDtm(folder, output)))
             {
                 host.SelectTab("FXM_Slave_LiveList");
                 Assert.Equal(1, dtm.SlaveListRequests);

@@ -20,7 +20,7 @@ namespace CydaVel
     /// </summary>
     internal class MyDtmController : DtmController
     {
-        private const int UpdateReasonLoadLayout = 130;      
+        internal const int UpdateReasonLoadLayout = 130;      
         private const int UpdateReasonUpdateViewData = 100;
         private const int UpdateReasonDtmStatusInfoUpdateRequest = 1;
         private const int UpdateReasonCommonDataResposeReceived = 101;

@@ -672,6 +672,14 @@ namespace CydaVel
                 try
                 {
                     _dtmController.UpdateUi(updateUiArgs);
+
+                    // A layout reload builds a new tabbed view, which needs the tab handler and
+                    // pictures again.
+                    if (updateUiArgs.Reason == MyDtmController.UpdateReasonLoadLayout)
+                    {
+                        AddTabbedApplicationViewModelPropertyChangedHandler();
+                        SetImagesForTabControlsBar();
+                    }
                 }
                 catch (System.Exception ex)
                 {

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Jigfdt.Fdt100;
 using MmSoftware.DtmManager.DtmUi.ViewModel;
@@ -138,16 +139,20 @@ namespace CydaVel.Tests
         }
 
         [Fact]
-        public void ALayoutReloadShowsTheSameViewAgainOrTheFirstNavigationElementWhenItIsGone()
+        public void ALayoutReloadShowsTheSameViewAgainWithWorkingTabsOrTheFirstNavigationElementWhenItIsGone()
         {
             using (var host = new UiHost())
             {
                 var layout = File.ReadAllText(Path.Combine(host.Folder, "layout.xml"));
                 host.Write("layout.xml", layout.Replace("label=\"Status\"", "label=\"LED status\""));
+                host.SelectTab("CXM_Expert_Diagnostic");
 
                 UpdateUI(host, 130, null);
                 Assert.Equal("Diagnosis", host.Control.ViewModel.ApplicationArea.CurrentViewId);
                 Assert.Equal("LED status", host.Tabs.TabPages[0].Text);
+                Assert.Equal(new[] { 0, 1, 2 }, host.Tabs.TabPages.Cast<TabPage>().Select(page => page.ImageIndex));
+                host.SelectTab("FXM_Slave_LiveList");
+                host.WaitFor(() => host.Find<DataGridView>().Rows.Count == 3);
 
                 host.Write("layout.xml", layout.Replace("\"Diagnosis\"", "\"Overview\""));
                 UpdateUI(host, 130, null);

@@ -85,17 +85,17 @@ namespace CydaVel
 
         public int GetProperty(string propId, out string value)
         {
-            return _cetDtmActiveXHandler.GetProperty(ProgId, out value);
+            return _cetDtmActiveXHandler.GetProperty(propId, out value);
         }
 
         public int Subscribe(string targetId, string propId, ICetEventable target)
         {
-            return _cetDtmActiveXHandler.Subscribe(targetId, ProgId, target);
+            return _cetDtmActiveXHandler.Subscribe(targetId, propId, target);
         }
 
         public int Unsubscribe(string targetId, string propId)
         {
-            return _cetDtmActiveXHandler.Unsubscribe(targetId, ProgId);
+            return _cetDtmActiveXHandler.Unsubscribe(targetId, propId);
         }
 
         public void SetActionAreaVisibleState(bool isVisible)

@@ -134,6 +134,7 @@ namespace CydaVel.Tests
                 Assert.True(host.Control.IsDirty());
 
                 Assert.Equal(0, frameInterface.Subscribe("frame", "Dirty", new Subscriber()));
+                Assert.Equal(1, frameInterface.Unsubscribe("frame", "Visible"));
                 Assert.Equal(0, frameInterface.Unsubscribe("frame", "Dirty"));
                 Assert.Equal(1, frameInterface.Unsubscribe("frame", "Dirty"));
             }

@@ -41,6 +41,16 @@ namespace CydaVel.Tests
                 TypeCycleTime(host, "150");
                 Assert.Contains("SetItem(SetValue::CycleTime, 150)", host.Printed);
                 Assert.Equal("175", box.Text);
+
+                var viewModel = host.Control.ViewModel;
+                ApplicationAreaViewModel applicationArea = viewModel.ApplicationArea;
+                NavigationViewModel navigation = viewModel.Navigation;
+                viewModel.ApplicationArea = null;
+                viewModel.Navigation = null;
+                viewModel.ApplicationArea = applicationArea;
+                viewModel.Navigation = navigation;
+                TypeCycleTime(host, "160");
+                Assert.Contains("SetItem(SetValue::CycleTime, 160)", host.Printed);
             }
         }
 

@@ -347,12 +347,18 @@ namespace CydaVel.DtmIntegration{
             var isGlobal = string.IsNullOrEmpty(e.PropertyName);
             if ((isGlobal) || (e.PropertyName == "ApplicationArea"))
             {
-                ConnectToValueChangedEvents(true);
+                if (ViewModel.ApplicationArea != null)
+                {
+                    ConnectToValueChangedEvents(true);
+                }
             }
 
             if ((isGlobal) || (e.PropertyName == "Navigation"))
             {
-                ViewModel.Navigation.NavigationElementActivated += HandleNavigationElementActivated;
+                if (ViewModel.Navigation != null)
+                {
+                    ViewModel.Navigation.NavigationElementActivated += HandleNavigationElementActivated;
+                }
             }
         }
 

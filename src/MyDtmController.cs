@@ -65,8 +65,8 @@ namespace CydaVel
         {
             InvokeId = invokeId;
             _fxmDiagnosisDataAccess = Dtm as IFxmDiagnosisDataAccess;
-            // One entry per pollable view id. PollingData indexes this dictionary with
-            // CurrentActiveViewId, so the active view must be one of these keys.
+            // One entry per pollable view id. PollingData looks CurrentActiveViewId up here and
+            // polls nothing while the active view is unset or not one of these keys.
             _currentPollingStates = new Dictionary<string, PollingState>()
             {
                 {"CXM_Status", PollingState.Ready},
@@ -365,23 +365,28 @@ namespace CydaVel
             // check and the state change together.
             lock (_lockObject)
             {
-                if (_currentPollingStates[CurrentActiveViewId] == PollingState.Pending)
+                // No view is active yet, or the active view is not one of the pollable ones.
+                PollingState state;
+                if (CurrentActiveViewId == null || !_currentPollingStates.TryGetValue(CurrentActiveViewId, out state)
+                    || state == PollingState.Pending)
                 {
                     return;
                 }
+                // Marked Pending before the request, so an answer that arrives before the request
+                // call returns is not overwritten.
                 switch (CurrentActiveViewId)
                 {
                     case "CXM_Status":
-                        RequestLedViewData();
                         _currentPollingStates["CXM_Status"] = PollingState.Pending;
+                        RequestLedViewData();
                         break;
                     case "FXM_Slave_LiveList":
-                        RequestFxmSlaveListData();
                         _currentPollingStates["FXM_Slave_LiveList"] = PollingState.Pending;
+                        RequestFxmSlaveListData();
                         break;
                     case "CXM_Expert_Diagnostic":
-                        RequestCommonDiagnosisData();
                         _currentPollingStates["CXM_Expert_Diagnostic"] = PollingState.Pending;
+                        RequestCommonDiagnosisData();
                         break;
                 }
             }

@@ -261,7 +261,8 @@ namespace CydaVel
                 _dtmController.CurrentActiveViewId = currentViewId;
 
                 // Check if view is currently already updating, if so return
-                if (_dtmController.CurrentPollingStates[currentViewId] == PollingState.Pending)
+                PollingState state;
+                if (_dtmController.CurrentPollingStates.TryGetValue(currentViewId, out state) && state == PollingState.Pending)
                 {
                     return;
                 }
@@ -274,18 +275,18 @@ namespace CydaVel
                 switch (currentViewId)
                 {
                     case "CXM_Status":
-                        _dtmController.RequestLedViewData();
                         _dtmController.CurrentPollingStates["CXM_Status"] = PollingState.Pending;
+                        _dtmController.RequestLedViewData();
                         break;
 
                     case "FXM_Slave_LiveList":
-                        _dtmController.RequestFxmSlaveListData();
                         _dtmController.CurrentPollingStates["FXM_Slave_LiveList"] = PollingState.Pending;
+                        _dtmController.RequestFxmSlaveListData();
                         break;
 
                     case "CXM_Expert_Diagnostic":
-                        _dtmController.RequestCommonDiagnosisData();
                         _dtmController.CurrentPollingStates["CXM_Expert_Diagnostic"] = PollingState.Pending;
+                        _dtmController.RequestCommonDiagnosisData();
                         break;
                 }
             }

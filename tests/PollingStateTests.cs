@@ -1,4 +1,5 @@
 using System.IO;
+using System.Threading;
 using CydaVel.DtmIntegration;
 using CydaVel.FdtActiveX;
 using MmSoftware.DtmManager.DtmUi.ViewModel;
@@ -21,6 +22,23 @@ namespace CydaVel.Tests
             var controller = new MyDtmController(dtm, viewModel, new MyViewModelMapper(viewModel, textResources), textResources, "1");
             controller.InitializeLayoutFromDtm();
             return controller;
+        }
+
+        [Fact]
+        public void NothingIsPolledWhileTheActiveViewIsUnsetOrNotAPolledOne()
+        {
+            var dtm = new CountingDtm(Path.Combine(Path.GetDirectoryName(typeof(UiHost).Assembly.Location), "dtm"), TextWriter.Null) { PeriodTime = 20 };
+            var controller = CreateController(dtm);
+            controller.StartTimer();
+            Thread.Sleep(150);
+            controller.CurrentActiveViewId = "Other_View";
+            Thread.Sleep(150);
+            Assert.Equal(0, dtm.LedRequests + dtm.SlaveListRequests + dtm.CommonRequests);
+
+            controller.CurrentActiveViewId = "FXM_Slave_LiveList";
+            Thread.Sleep(150);
+            controller.KillTimer();
+            Assert.Equal(1, dtm.SlaveListRequests);
         }
 
         [Theory]

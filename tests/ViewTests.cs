@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using CydaVel.Controls.SEDiagnosisPropertyGrid;
@@ -27,6 +28,12 @@ namespace CydaVel.Tests
         private static GridItem Item(PropertyGrid grid, string label)
         {
             return grid.EnumerateAllItems().Single(item => item.Label == label);
+        }
+
+        private static void AddOtherTab(string folder)
+        {
+            var layout = Path.Combine(folder, "layout.xml");
+            File.WriteAllText(layout, File.ReadAllText(layout).Replace("</TabbedView>", "<GenericView viewId=\"Other_View\" label=\"Other\" /></TabbedView>"));
         }
 
         [Fact]
@@ -86,7 +93,7 @@ namespace CydaVel.Tests
         public void ATabSwitchAsksForTheNewViewAtOnceThenOnlyTheActiveViewIsPolledAndAPendingOneIsNotAskedAgain()
         {
             CountingDtm dtm = null;
-            using (var host = new UiHost(null, 300, (folder, output) => dtm = new CountingDtm(folder, output)))
+            using (var host = new UiHost(AddOtherTab, 300, (folder, output) => dtm = new CountingDtm(folder, output)))
             {
                 host.SelectTab("FXM_Slave_LiveList");
                 Assert.Equal(1, dtm.SlaveListRequests);
@@ -99,6 +106,24 @@ namespace CydaVel.Tests
                 host.WaitFor(() => dtm.SlaveListRequests >= 4);
                 Assert.Equal(ledRequests, dtm.LedRequests);
                 Assert.Equal(0, dtm.CommonRequests);
+
+                // A view that is not polled asks for nothing; the status view is polled again after it.
+                host.SelectTab("Other_View");
+                var requests = dtm.LedRequests + dtm.SlaveListRequests;
+                host.Pump(700);
+                Assert.Equal(requests, dtm.LedRequests + dtm.SlaveListRequests);
+                host.SelectTab("CXM_Status");
+                host.WaitFor(() => dtm.LedRequests > ledRequests);
+            }
+        }
+
+        [Fact]
+        public void AnLedAnswerGivenBeforeTheRequestReturnsStillLetsTheNextPollAsk()
+        {
+            CountingDtm dtm = null;
+            using (var host = new UiHost(null, 50, (folder, output) => dtm = new CountingDtm(folder, output) { AnswerLedAtOnce = true }))
+            {
+                host.WaitFor(() => dtm.LedRequests >= 3);
             }
         }
     }

@@ -300,10 +300,11 @@ namespace CydaVel
         {
             // The timer is stopped first so no poll callback runs against the view model or
             // controller while they are being torn down.
-            _dtmController.KillTimer();
+            // After a failed initialization the controller, the UiManager or both may be missing.
+            if (_dtmController != null) { _dtmController.KillTimer(); }
 
             // Release ViewModels and event handlers.
-            if (ViewModel != null)
+            if (ViewModel != null && _uiManager != null)
             {
                 // Views are detached from the view models before the handlers are removed and the
                 // references are cleared.

@@ -110,20 +110,27 @@ namespace CydaVel.Controls.SELedView
                 // ignored, and a later entry with the same number wins.
                 foreach (LedInformation _LedInfo in _dataSource)
                 {
+                    Image previousImage = null;
                     switch (_LedInfo.LedNo)
                     {
                         case 4:
                             // A state outside 0 to 3 throws ArgumentOutOfRangeException from the
                             // list index.
+                            previousImage = picLEDD.Image;
                             picLEDD.Image = Image.FromFile(Path.Combine(_imagePath, _imageNameList[_LedInfo.LedState]));
                             break;
                         case 5:
+                            previousImage = picLEDE.Image;
                             picLEDE.Image = Image.FromFile(Path.Combine(_imagePath, _imageNameList[_LedInfo.LedState]));
                             break;
                         case 7:
+                            previousImage = picLEDG.Image;
                             picLEDG.Image = Image.FromFile(Path.Combine(_imagePath, _imageNameList[_LedInfo.LedState]));
                             break;
                     }
+
+                    // The image the lamp showed before is disposed, which frees its file.
+                    if (previousImage != null) { previousImage.Dispose(); }
                 }
             }
         }

@@ -23,11 +23,11 @@ namespace CydaVel
         internal const int UpdateReasonLoadLayout = 130;      
         private const int UpdateReasonUpdateViewData = 100;
         private const int UpdateReasonDtmStatusInfoUpdateRequest = 1;
-        private const int UpdateReasonCommonDataResposeReceived = 101;
+        private const int UpdateReasonCommonDataResponseReceived = 101;
         private const int UpdateReasonCommonDataResponseModified = 102;
-        private const int UpdateReasonLedResposeReceived = 103;
+        private const int UpdateReasonLedResponseReceived = 103;
         private const int UpdateReasonLedResponseModified = 104;
-        private const int UpdateReasonFxmSlaveListResposeReceived = 105;
+        private const int UpdateReasonFxmSlaveListResponseReceived = 105;
         private const int UpdateReasonFxmSlaveListResponseModified = 106;
         private const int UpdateReasonCommonDataResponseUpdated = 107;
         private const int UpdateReasonCommonDataResponseRefreshed = 117;
@@ -229,7 +229,7 @@ namespace CydaVel
                 return true;
             }
 
-            if (args.Reason == UpdateReasonCommonDataResposeReceived)
+            if (args.Reason == UpdateReasonCommonDataResponseReceived)
             {
                 UpdateViewData(args.Details.ToString());
             }
@@ -247,14 +247,14 @@ namespace CydaVel
             }
             // A received, modified or refreshed common data response ends the pending expert
             // diagnostic poll, so the next timer tick may request again.
-            if (args.Reason == UpdateReasonCommonDataResposeReceived
+            if (args.Reason == UpdateReasonCommonDataResponseReceived
                 ||args.Reason == UpdateReasonCommonDataResponseModified
                 ||args.Reason == UpdateReasonCommonDataResponseRefreshed)
             {
                 _currentPollingStates["CXM_Expert_Diagnostic"] = PollingState.Ready;
             }
    
-            if (args.Reason == UpdateReasonLedResposeReceived 
+            if (args.Reason == UpdateReasonLedResponseReceived 
                 ||args.Reason == UpdateReasonLedResponseModified)
             {
                 // Marking Ready before the read lets polling continue even when the response is
@@ -266,7 +266,7 @@ namespace CydaVel
                     UpdateViewData(response);
                 }
             }
-            if (args.Reason == UpdateReasonFxmSlaveListResposeReceived 
+            if (args.Reason == UpdateReasonFxmSlaveListResponseReceived 
                 || args.Reason==UpdateReasonFxmSlaveListResponseModified )
             {
                 _currentPollingStates["FXM_Slave_LiveList"] = PollingState.Ready;
@@ -315,9 +315,9 @@ namespace CydaVel
             {
                 // The current view id is saved before reloading, because rebuilding the layout
                 // replaces the application area.
-                var titleId = ViewModel.ApplicationArea.CurrentViewId;
+                var currentViewId = ViewModel.ApplicationArea.CurrentViewId;
                 GetLayoutFromDtm();
-                RestoreView(titleId);
+                RestoreView(currentViewId);
                 return true;
             }
             return false;

@@ -443,14 +443,14 @@ namespace CydaVel
         {
             // add buttons to action area
             List<ActionAreaStandardButtonViewModel> commandButtons = new List<ActionAreaStandardButtonViewModel>();
-            ActionAreaStandardButtonViewModel helpButton =
+            ActionAreaStandardButtonViewModel closeButton =
                 new ActionAreaStandardButtonViewModel
                 {
                     Text = _dtmController.TranslateText(55),
                     ButtonId = StandardActionButtonId.Cancel
                 };
 
-            commandButtons.Add(helpButton);
+            commandButtons.Add(closeButton);
 
             ViewModel.ActionArea.ShowHelpButton = true;
             ViewModel.ActionArea.SetStandardButtons(commandButtons);

@@ -33,7 +33,7 @@ namespace CydaVel.Utilities
             {
                 return UpdateAllParameters(xmlNode,"");
             }
-            var paramentersNeedUpdated = new Hashtable();
+            var parametersToUpdate = new Hashtable();
             foreach (XmlNode node in xmlNode.ChildNodes)
             {
                 var paramName = node.Attributes["name"].InnerText;
@@ -50,16 +50,16 @@ namespace CydaVel.Utilities
                 };
                 // Hashtable.Add throws on a duplicate key, so a partial update naming one
                 // parameter twice fails as a whole.
-                paramentersNeedUpdated.Add(paramName, diagnosisParameterState);
+                parametersToUpdate.Add(paramName, diagnosisParameterState);
             }
-            return UpdateSpecificParameters(paramentersNeedUpdated, originalDiagnosisXmlPropertyType);
+            return UpdateSpecificParameters(parametersToUpdate, originalDiagnosisXmlPropertyType);
         }
 
         /// <summary>
         /// Copies each top-level property into a new container, overwriting leaf values whose names
         /// appear in the update table.
         /// </summary>
-        private static SEDiagnosisXmlPropertyType UpdateSpecificParameters(Hashtable paramentersNeedUpdated,
+        private static SEDiagnosisXmlPropertyType UpdateSpecificParameters(Hashtable parametersToUpdate,
             SEDiagnosisXmlPropertyType originalDiagnosisXmlPropertyType)
         {
             var updatedSeDiagnosisXmlPropertyType = new SEDiagnosisXmlPropertyType();
@@ -69,15 +69,15 @@ namespace CydaVel.Utilities
                 {
                     // Nested groups are updated in place on the original object, so the same
                     // property instance goes into the new container already refreshed.
-                    UpdateSpecificParameters(paramentersNeedUpdated, property.GetValue() as SEDiagnosisXmlPropertyType);
+                    UpdateSpecificParameters(parametersToUpdate, property.GetValue() as SEDiagnosisXmlPropertyType);
                 }
                 else
                 {
                     // Matching is by name alone across all levels, so one update entry changes
                     // every leaf with that name at any depth.
-                    if (paramentersNeedUpdated.Contains(property.Name))
+                    if (parametersToUpdate.Contains(property.Name))
                     {
-                        var newValue = paramentersNeedUpdated[property.Name];
+                        var newValue = parametersToUpdate[property.Name];
                         property.SetValue(newValue);
                     }
                 }

@@ -26,8 +26,8 @@ namespace CydaVel.Controls.SELedView
             InitializeComponent();
             // Images are read from an "images" folder next to the assembly, not from embedded
             // resources.
-            string exPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            _imagePath = Path.Combine(exPath, "images");
+            string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            _imagePath = Path.Combine(assemblyPath, "images");
 
             // Lamps A, B, C, F and H get fixed images here and are never changed by the data
             // source.
@@ -108,24 +108,24 @@ namespace CydaVel.Controls.SELedView
 
                 // Only LEDs numbered 4, 5 and 7 update lamps D, E and G; other numbers are
                 // ignored, and a later entry with the same number wins.
-                foreach (LedInformation _LedInfo in _dataSource)
+                foreach (LedInformation ledInformation in _dataSource)
                 {
                     Image previousImage = null;
-                    switch (_LedInfo.LedNo)
+                    switch (ledInformation.LedNo)
                     {
                         case 4:
                             // A state outside 0 to 3 throws ArgumentOutOfRangeException from the
                             // list index.
                             previousImage = picLEDD.Image;
-                            picLEDD.Image = Image.FromFile(Path.Combine(_imagePath, _imageNameList[_LedInfo.LedState]));
+                            picLEDD.Image = Image.FromFile(Path.Combine(_imagePath, _imageNameList[ledInformation.LedState]));
                             break;
                         case 5:
                             previousImage = picLEDE.Image;
-                            picLEDE.Image = Image.FromFile(Path.Combine(_imagePath, _imageNameList[_LedInfo.LedState]));
+                            picLEDE.Image = Image.FromFile(Path.Combine(_imagePath, _imageNameList[ledInformation.LedState]));
                             break;
                         case 7:
                             previousImage = picLEDG.Image;
-                            picLEDG.Image = Image.FromFile(Path.Combine(_imagePath, _imageNameList[_LedInfo.LedState]));
+                            picLEDG.Image = Image.FromFile(Path.Combine(_imagePath, _imageNameList[ledInformation.LedState]));
                             break;
                     }
 

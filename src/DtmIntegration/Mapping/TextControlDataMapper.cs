@@ -19,12 +19,12 @@ namespace CydaVel.DtmIntegration.Mapping
                 viewModel.StringLength = controlDataInfo.StringLength;
             }
 
-            IValidator v = CreateValidator(controlDataInfo.Validator);
+            IValidator validator = CreateValidator(controlDataInfo.Validator);
             // A missing validator in runtime data keeps the one set from the layout instead of
             // clearing it.
-            if (!object.ReferenceEquals(null, v))
+            if (!object.ReferenceEquals(null, validator))
             {
-                viewModel.Validator = v;
+                viewModel.Validator = validator;
             }
         }
 

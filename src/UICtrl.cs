@@ -275,17 +275,14 @@ namespace CydaVel
                 switch (currentViewId)
                 {
                     case "CXM_Status":
-                        _dtmController.CurrentPollingStates["CXM_Status"] = PollingState.Pending;
                         _dtmController.RequestLedViewData();
                         break;
 
                     case "FXM_Slave_LiveList":
-                        _dtmController.CurrentPollingStates["FXM_Slave_LiveList"] = PollingState.Pending;
                         _dtmController.RequestFxmSlaveListData();
                         break;
 
                     case "CXM_Expert_Diagnostic":
-                        _dtmController.CurrentPollingStates["CXM_Expert_Diagnostic"] = PollingState.Pending;
                         _dtmController.RequestCommonDiagnosisData();
                         break;
                 }
@@ -707,19 +704,18 @@ namespace CydaVel
         private void HandleActionAreaStandardButtonActivated(object sender, StandardButtonActivatedEventArgs e)
         {
             // Only Ok, Cancel and Apply are handled. Other button ids do nothing.
-            var ctrl = _dtmController;
             switch (e.Id)
             {
                 case StandardActionButtonId.Ok:
-                    ctrl.OnOk();
+                    _dtmController.OnOk();
                     break;
 
                 case StandardActionButtonId.Cancel:
-                    ctrl.CancelChanges();
+                    _dtmController.CancelChanges();
                     break;
 
                 case StandardActionButtonId.Apply:
-                    ctrl.ApplyChanges();
+                    _dtmController.ApplyChanges();
                     break;
             }
         }

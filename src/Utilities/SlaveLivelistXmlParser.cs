@@ -24,23 +24,11 @@ namespace CydaVel.Utilities
 
             // Cast throws if the root has any non-element child such as a comment or text node.
             return xmlElement.ChildNodes.Cast<XmlElement>()
-                .Select(childElement => new
+                .Select(childElement => new DeviceStateInformation
                 {
-                    childElement,
-                    id = int.Parse(childElement.Attributes["id"].InnerText)
-                }).Select(c => new
-                {
-                    c,
-                    state = int.Parse(c.childElement.Attributes["state"].InnerText)
-                }).Select(c => new
-                {
-                    c,
-                    tooltip = c.c.childElement.Attributes["tooltip"].InnerText
-                }).Select(c => new DeviceStateInformation
-                {
-                    Id = c.c.c.id,
-                    DeviceState = (DeviceStateInformation.DeviceStates)c.c.state,
-                    DeviceTooptip = c.tooltip
+                    Id = int.Parse(childElement.Attributes["id"].InnerText),
+                    DeviceState = (DeviceStateInformation.DeviceStates)int.Parse(childElement.Attributes["state"].InnerText),
+                    DeviceTooptip = childElement.Attributes["tooltip"].InnerText
                 })
                 .ToList();
         }

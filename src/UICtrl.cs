@@ -28,7 +28,7 @@ namespace CydaVel
     /// <summary>
     /// A sample UI plugin
     /// </summary>
-    [Guid("aa1210e2-cf07-4a55-9ff7-8583ffcc04b8"), ProgId("CydaVel.UICtrl"), ComVisible(true)]
+    [Guid(MyGuid), ProgId(MyProgId), ComVisible(true)]
     public partial class UICtrl :
         FdtActiveXImpl,
         IUpdateUI,
@@ -443,7 +443,7 @@ namespace CydaVel
             ActionAreaStandardButtonViewModel closeButton =
                 new ActionAreaStandardButtonViewModel
                 {
-                    Text = _dtmController.TranslateText(55),
+                    Text = _dtmController.TranslateText(DefaultStrings.BTN_TEXT_CLOSE),
                     ButtonId = StandardActionButtonId.Cancel
                 };
 
@@ -461,19 +461,19 @@ namespace CydaVel
             if (_dataSetLocked)
             {
                 ViewModel.StatusArea.DataSource = DataSource.OfflineFile;
-                ViewModel.StatusArea.DataSourceText = _dtmController.TranslateText(10);
+                ViewModel.StatusArea.DataSourceText = _dtmController.TranslateText(DefaultStrings.SB_TEXT_DEVICE);
             }
             else
             {
                 ViewModel.StatusArea.DataSource = DataSource.Offline;
-                ViewModel.StatusArea.DataSourceText = _dtmController.TranslateText(11);
+                ViewModel.StatusArea.DataSourceText = _dtmController.TranslateText(DefaultStrings.SB_TEXT_DEVICE_LOCKED);
             }
             ViewModel.StatusArea.DeviceDiagnosisStateVisible = false;
             ViewModel.StatusArea.DeviceDiagnosisState = DeviceDiagnosisState.Unknown;
             ViewModel.StatusArea.DeviceDiagnosisStateText =
-                _dtmController.TranslateText(18);
+                _dtmController.TranslateText(DefaultStrings.SB_TIPTEXT_DIAGNOSIS_DEACTIVATED);
             ViewModel.StatusArea.DirectMode = true;
-            ViewModel.StatusArea.DirectModeText = _dtmController.TranslateText(26);
+            ViewModel.StatusArea.DirectModeText = _dtmController.TranslateText(DefaultStrings.SB_TIPTEXT_DIRECT_MODE);
             ViewModel.AutoSetStatusAreaState = true;
             // The handler is attached before the initial tooltip is set.
             // SetParameterStateTooltiptext is also called directly, because the handler only
@@ -745,19 +745,19 @@ namespace CydaVel
             {
                 case ParameterState.BufferNotEqualDevice:
                     ViewModel.StatusArea.ParameterStateText =
-                        _dtmController.TranslateText(28);
+                        _dtmController.TranslateText(DefaultStrings.ICON_TOOLTIP_INSECUREVALUE);
                     break;
                 case ParameterState.BufferOnly:
                     ViewModel.StatusArea.ParameterStateText =
-                       _dtmController.TranslateText(35);
+                       _dtmController.TranslateText(DefaultStrings.ICON_TOOLTIP_PARAMSTATE_INVALIDVALUE);
                     break;
                 case ParameterState.DeviceOnly:
                     ViewModel.StatusArea.ParameterStateText =
-                       _dtmController.TranslateText(39);
+                       _dtmController.TranslateText(DefaultStrings.ICON_TOOLTIP_PARAMSTATE_VALIDMODIFIED);
                     break;
                 case ParameterState.Dataset:
                     ViewModel.StatusArea.ParameterStateText =
-                       _dtmController.TranslateText(38);
+                       _dtmController.TranslateText(DefaultStrings.ICON_TOOLTIP_PARAMSTATE_DYNAMICVALUE);
                     break;
                 default:
                     ViewModel.StatusArea.ParameterStateText = string.Empty;

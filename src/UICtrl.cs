@@ -26,7 +26,7 @@ using CydaVel.FdtActiveX;
 namespace CydaVel
 {
     /// <summary>
-    /// A sample UI plugin
+    /// The diagnosis screen that the frame loads as a UI plug-in
     /// </summary>
     [Guid(MyGuid), ProgId(MyProgId), ComVisible(true)]
     public partial class UICtrl :
@@ -330,8 +330,7 @@ namespace CydaVel
         /// <summary>
         /// Creates the instance of the application ViewModel base class. Initializes the view model instance.
         /// </summary>
-        /// <param name="logService">The log sevice which which will be used to pass
-        /// into the view model.</param>
+        /// <param name="logService">The log service which is passed into the view model.</param>
         private void CreateViewModel(LogService logService)
         {
             // Both handlers attached here are detached in OnPrepareToRelease. Any handler added

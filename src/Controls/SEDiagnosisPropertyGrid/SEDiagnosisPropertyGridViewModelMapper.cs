@@ -27,7 +27,7 @@ namespace CydaVel.Controls.SEDiagnosisPropertyGrid
         {
             base.MapControlData(controlDataInfo, controlViewModel);
 
-            //mapping viewModel data sourceb y xmlParser
+            // The XML parser builds the data source anew or updates the one shown.
             controlViewModel.DataSource = DiagnosisXmlParser.GetDynamicObjectFromXml(controlDataInfo.DataSource, controlViewModel.DataSource);
         }
     }
